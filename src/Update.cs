@@ -1,4 +1,3 @@
-using BotOS_API.Utils;
 using System;
 using System.Collections.Generic;
 using System.IO;
