@@ -33,7 +33,7 @@ namespace TelegramAPI
                 case "/spegni": job = () => update.Deactive(bot); break;
                 default: return;
             }
-            // Update's methods start clients of their own: this one stops first, so that only one answers.
+            // Update starts clients of its own: only one may answer.
             bot.StopReceiving();
             job();
         }

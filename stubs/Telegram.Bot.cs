@@ -1,5 +1,5 @@
 // Stand-in for Telegram and its Bot API client (Telegram.Bot 15), with only the members the bot calls.
-// Messages come from standard input, one a line: <chat id> <username> <text>; what the bot does goes to standard output.
+// The chat is read from standard input and what the bot does is written to standard output.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -87,7 +87,7 @@ namespace Telegram.Bot.Args
 {
     public class MessageEventArgs : EventArgs
     {
-        public Message Message { get; set; }
+        public Message Message;
     }
 }
 
@@ -95,19 +95,19 @@ namespace Telegram.Bot.Types
 {
     public class Message
     {
-        public int MessageId { get; set; }
-        public Chat Chat { get; set; }
-        public User From { get; set; }
-        public string Text { get; set; }
+        public int MessageId;
+        public Chat Chat;
+        public User From;
+        public string Text;
     }
 
     public class Chat
     {
-        public long Id { get; set; }
+        public long Id;
     }
 
     public class User
     {
-        public string Username { get; set; }
+        public string Username;
     }
 }
